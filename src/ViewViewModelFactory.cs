@@ -1,0 +1,34 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Windows.Forms;
+using Vector.WinFormsMvvm.Resources;
+
+namespace Vector.WinFormsMvvm {
+    /// <summary>
+    /// The type parameters are not constrained, so any delegate type can be used for the view and
+    /// view model factories.
+    /// </summary>
+    public class ViewViewModelFactory<TViewFactoryMethodDelegate, TViewModelFactoryMethodDelegate> {
+        /// <summary>
+        /// Never assigned in the class shown.
+        /// </summary>
+        private Func<Control> mViewFactoryMethod;
+
+        public ViewViewModelFactory(TViewFactoryMethodDelegate viewFactoryMethod, TViewModelFactoryMethodDelegate viewModelFactoryMethod) {
+            // This check is only meaningful when the type argument is a reference or nullable
+            // type.
+            if (viewFactoryMethod == null)
+                throw new ArgumentNullException(NameOfHelper.GetNameOf(() => viewFactoryMethod));
+
+            if (viewModelFactoryMethod == null)
+                throw new ArgumentNullException(NameOfHelper.GetNameOf(() => viewModelFactoryMethod));
+
+            CreateView = viewFactoryMethod;
+            CreateViewModel = viewModelFactoryMethod;
+        }
+
+        public TViewModelFactoryMethodDelegate CreateViewModel { get; private set; }
+
+        public TViewFactoryMethodDelegate CreateView { get; private set; }
+    }
+}
