@@ -1700,7 +1700,7 @@ namespace Vector.WinFormsMvvm
 		/// first. A property hidden by new in a subclass therefore resolves to the subclass
 		/// version, instead of raising an ambiguous-match error as a flattened lookup can.
 		/// </summary>
-		private static PropertyInfo GetClosestPropertyInfo(object obj, string propertyName)
+		internal static PropertyInfo GetClosestPropertyInfo(object obj, string propertyName)
 		{
 			for (Type type = obj.GetType(); type != null; type = type.BaseType)
 			{

@@ -263,7 +263,7 @@ namespace Vector.WinFormsMvvm
         /// Walks from the runtime type up through its base types and returns the most derived
         /// public instance event with this name, or null if none exists.
         /// </summary>
-        private static EventInfo GetClosestEventInfo(Object obj, String eventName)
+        internal static EventInfo GetClosestEventInfo(Object obj, String eventName)
         {
             for (var currentType = obj.GetType();
                 currentType != null;
