@@ -56,33 +56,38 @@ namespace Vector.WinFormsMvvm.Tests
             var runs = new List<string>();
             var person = new TestPerson();
             person.Command = new RelayCommand(p => runs.Add("first"), p => !string.IsNullOrEmpty(person.Name));
-            var item = new BarButtonItem();
+            using (var form = new Form())
+            {
+                var item = new Button();
+                form.Controls.Add(item);
+                form.Show();
 
-            var binding = DataBinding.BindClickToCommand(item, () => person.Command);
-            Assert.False(item.Enabled);
+                var binding = DataBinding.BindClickToCommand(item, () => person.Command);
+                Assert.False(item.Enabled);
 
-            person.Name = "Ann";
-            Assert.False(item.Enabled);
-            MessagePump.Run();
-            Assert.True(item.Enabled);
-            item.PerformClick();
+                person.Name = "Ann";
+                Assert.False(item.Enabled);
+                MessagePump.Run();
+                Assert.True(item.Enabled);
+                item.PerformClick();
 
-            person.Command = new RelayCommand(p => runs.Add("second"), p => false);
-            Assert.False(item.Enabled);
-            item.PerformClick();
+                person.Command = new RelayCommand(p => runs.Add("second"), p => false);
+                Assert.False(item.Enabled);
+                item.PerformClick();
 
-            person.Command = null;
-            item.PerformClick();
+                person.Command = null;
+                item.PerformClick();
 
-            person.Command = new RelayCommand(p => runs.Add("third"));
-            Assert.True(item.Enabled);
+                person.Command = new RelayCommand(p => runs.Add("third"));
+                Assert.True(item.Enabled);
 
-            // Once detached, neither clicks nor requeries reach the binding
-            binding.DetachBinding();
-            person.Command = new RelayCommand(p => runs.Add("fourth"), p => false);
-            CommandManager.SuggestRequery();
-            item.PerformClick();
-            Assert.True(item.Enabled);
+                // Once detached, neither clicks nor requeries reach the binding
+                binding.DetachBinding();
+                person.Command = new RelayCommand(p => runs.Add("fourth"), p => false);
+                CommandManager.SuggestRequery();
+                item.PerformClick();
+                Assert.True(item.Enabled);
+            }
 
             Assert.Equal(new[] { "first" }, runs);
         }

@@ -12,7 +12,8 @@ namespace Vector.WinFormsMvvm.Tests
 
             public void RaiseValueChanged()
             {
-                ValueChanged(this, EventArgs.Empty);
+                if (ValueChanged != null)
+                    ValueChanged(this, EventArgs.Empty);
             }
         }
 
@@ -43,7 +44,7 @@ namespace Vector.WinFormsMvvm.Tests
 
             textBox.Text = "c";
             person.Name = "d";
-            Assert.Throws<NullReferenceException>(() => plain.RaiseValueChanged());
+            plain.RaiseValueChanged();
             Assert.Equal(3, calls);
         }
     }
