@@ -20,7 +20,6 @@ namespace Vector.WinFormsMvvm
 
         private readonly object mItem;
         private readonly PropertyInfo mEnabledPropertyInfo;
-        private readonly Func<object> mCommandParameterGetter;
 
         /// <summary>
         /// Kept so that the handler is removed from the same command it was added to.
@@ -45,7 +44,6 @@ namespace Vector.WinFormsMvvm
                 objWithClickEvent,
                 EnabledPropertyName,
                 ExceptionTexts.CouldNotResolveTargetPropertyForBinding);
-            mCommandParameterGetter = commandParameterGetter ?? (() => null);
             mCanExecuteChangedHandler = (s, e) => UpdateEnabled();
         }
 
@@ -107,7 +105,7 @@ namespace Vector.WinFormsMvvm
 
         private void UpdateEnabled()
         {
-            var canExecute = Command != null && Command.CanExecute(mCommandParameterGetter());
+            var canExecute = Command != null && Command.CanExecute(GetCommandParameter());
             mEnabledPropertyInfo.SetValue(mItem, canExecute, null);
         }
 

@@ -52,7 +52,7 @@ namespace Vector.WinFormsMvvm
 
             mObjectWithEvent = objectWithEvent;
             mEventName = eventName;
-            mCommandParameterGetter = commandParameterGetter;
+            mCommandParameterGetter = commandParameterGetter ?? (() => null);
 
             // (object, TEventArgs) binds to any handler type whose arguments derive from TEventArgs,
             // such as EventHandler, KeyEventHandler or ItemClickEventHandler.
@@ -71,6 +71,15 @@ namespace Vector.WinFormsMvvm
         /// The command read from the source path; null while there is none.
         /// </summary>
         protected ICommand Command { get; private set; }
+
+        #endregion
+
+        #region Protected methods
+
+        protected object GetCommandParameter()
+        {
+            return mCommandParameterGetter();
+        }
 
         #endregion
 
