@@ -18,7 +18,6 @@ namespace Vector.WinFormsMvvm
 
         #region Fields
 
-        private readonly object mItem;
         private readonly PropertyInfo mEnabledPropertyInfo;
 
         /// <summary>
@@ -39,7 +38,6 @@ namespace Vector.WinFormsMvvm
             string eventName)
             : base(objWithClickEvent, eventName, source, sourcePropertyPathToCommand, commandParameterGetter)
         {
-            mItem = objWithClickEvent;
             mEnabledPropertyInfo = GetPropertyInfoOrThrow(
                 objWithClickEvent,
                 EnabledPropertyName,
@@ -106,7 +104,7 @@ namespace Vector.WinFormsMvvm
         private void UpdateEnabled()
         {
             var canExecute = Command != null && Command.CanExecute(GetCommandParameter());
-            mEnabledPropertyInfo.SetValue(mItem, canExecute, null);
+            mEnabledPropertyInfo.SetValue(ObjectWithEvent, canExecute, null);
         }
 
         #endregion

@@ -19,7 +19,6 @@ namespace Vector.WinFormsMvvm
 
         #region Fields
 
-        private readonly object mObjectWithEvent;
         private readonly string mEventName;
         private readonly Func<object> mCommandParameterGetter;
 
@@ -50,7 +49,7 @@ namespace Vector.WinFormsMvvm
             if (eventInfo == null)
                 throw new ArgumentException(ExceptionTexts.EventMissing, NameOfHelper.GetNameOf(() => eventName));
 
-            mObjectWithEvent = objectWithEvent;
+            ObjectWithEvent = objectWithEvent;
             mEventName = eventName;
             mCommandParameterGetter = commandParameterGetter ?? (() => null);
 
@@ -60,12 +59,14 @@ namespace Vector.WinFormsMvvm
             mEventHandler = Delegate.CreateDelegate(eventInfo.EventHandlerType, this, eventHandlerDispatcher.Method);
 
             // If the object with the event is disposed then release the binding
-            TrySubscribeEvent(mObjectWithEvent, DisposedEventName, (EventHandler)((s, e) => DetachBinding()));
+            TrySubscribeEvent(ObjectWithEvent, DisposedEventName, (EventHandler)((s, e) => DetachBinding()));
         }
 
         #endregion
 
         #region Properties
+
+        protected object ObjectWithEvent { get; private set; }
 
         /// <summary>
         /// The command read from the source path; null while there is none.
@@ -93,7 +94,7 @@ namespace Vector.WinFormsMvvm
 
         protected override void OnSourcePathFullyResolved()
         {
-            TrySubscribeEvent(mObjectWithEvent, mEventName, mEventHandler);
+            TrySubscribeEvent(ObjectWithEvent, mEventName, mEventHandler);
             Command = GetSourcePathValue() as ICommand;
         }
 
@@ -104,7 +105,7 @@ namespace Vector.WinFormsMvvm
 
         protected override void OnSourcePathObjectChangeNotificationsUnsubscribed()
         {
-            TryUnsubscribeEvent(mObjectWithEvent, mEventName, mEventHandler);
+            TryUnsubscribeEvent(ObjectWithEvent, mEventName, mEventHandler);
             Command = null;
         }
 
