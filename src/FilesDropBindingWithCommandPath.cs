@@ -120,7 +120,9 @@ namespace Vector.WinFormsMvvm
 
         /// <summary>
         /// Only drags carrying at least one file name in the file drop format are accepted; an
-        /// empty array counts as no files.
+        /// empty array counts as no files. The effect is not reset here: the shared
+        /// <see cref="AggregatedDropBindingEffectInitializer"/> sets it to none before each event, so
+        /// another definition on the same control can still accept the drag.
         /// </summary>
         private void OnDragEnterOrDragOverEventRaised(object sender, DragEventArgs eventArgs)
         {

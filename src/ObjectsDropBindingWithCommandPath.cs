@@ -32,7 +32,7 @@ namespace Vector.WinFormsMvvm
 
         /// <summary>
         /// Applied to the drag event arguments only when the drop would be accepted; otherwise the
-        /// effect stays as the framework set it.
+        /// effect stays none, as the shared AggregatedDropBindingEffectInitializer set it.
         /// </summary>
         private readonly DragDropEffects mDragAndDropEffect;
         private readonly DragAndDropKeyStates mKeyStates;
