@@ -21,8 +21,9 @@ namespace Vector.WinFormsMvvm
         private const string DragOverEventName = "DragOver";
         private const string DragDropEventName = "DragDrop";
 
-        // Shift (4), Ctrl (8) and Alt (32) bits of the drag event key state
-        private const int AllDragAndDropKeyStates = 44;
+        // Shift, Ctrl and Alt bits of the drag event key state
+        private const int AllDragAndDropKeyStates =
+            (int)(DragAndDropKeyStates.ShiftKey | DragAndDropKeyStates.CtrlKey | DragAndDropKeyStates.AltKey);
 
         #endregion
 
