@@ -1321,8 +1321,7 @@ namespace Vector.WinFormsMvvm
 						aggregatedDragAndDropEffectInitializer));
 			}
 
-			var aggregatedBinding = new AggregatedBinding(bindings);
-			return aggregatedBinding;
+			return new AggregatedBinding(bindings);
 		}
 
 		/// <summary>
@@ -1448,8 +1447,7 @@ namespace Vector.WinFormsMvvm
 						aggregatedDragAndDropEffectInitializer));
 			}
 
-			var aggregatedBinding = new AggregatedBinding(bindings);
-			return aggregatedBinding;
+			return new AggregatedBinding(bindings);
 		}
 
 		#endregion

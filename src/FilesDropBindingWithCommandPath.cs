@@ -105,14 +105,12 @@ namespace Vector.WinFormsMvvm
             TrySubscribeEvent(mDropEventProvider, DragOverEventName, mDragEnterOrDragOverEventHandler);
             TrySubscribeEvent(mDropEventProvider, DragDropEventName, mDragDropEventHandler);
 
-            var value = GetSourcePathValue();
-            mCommand = value as ICommand;
+            mCommand = GetSourcePathValue() as ICommand;
         }
 
         protected override void OnSourcePropertyChanged()
         {
-            var value = GetSourcePathValue();
-            mCommand = value as ICommand;
+            mCommand = GetSourcePathValue() as ICommand;
         }
 
         #endregion

@@ -98,9 +98,7 @@ namespace Vector.WinFormsMvvm
 
         private void SubscribeAll()
         {
-            var rootObject = mRootObject;
-
-            SubscribeObjectTree(rootObject, string.Empty);
+            SubscribeObjectTree(mRootObject, string.Empty);
         }
 
         private void SubscribeObjectTree(object currentObject, string pathToObject)

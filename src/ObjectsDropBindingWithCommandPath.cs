@@ -127,8 +127,7 @@ namespace Vector.WinFormsMvvm
             TrySubscribeEvent(mDropEventProvider, DragOverEventName, mDragEnterOrDragOverEventHandler);
             TrySubscribeEvent(mDropEventProvider, DragDropEventName, mDragDropEventHandler);
 
-            var value = GetSourcePathValue();
-            mCommand = value as ICommand;
+            mCommand = GetSourcePathValue() as ICommand;
         }
 
         /// <summary>
@@ -137,8 +136,7 @@ namespace Vector.WinFormsMvvm
         /// </summary>
         protected override void OnSourcePropertyChanged()
         {
-            var value = GetSourcePathValue();
-            mCommand = value as ICommand;
+            mCommand = GetSourcePathValue() as ICommand;
         }
 
         #endregion

@@ -189,10 +189,8 @@ namespace Vector.WinFormsMvvm
             var observedObjectStronglyTyped = ObservedObject as INotifyPropertyChanged;
             if (observedObjectStronglyTyped != null)
             {
-                var createdEventHandler = SubscribeToINotifyPropertyChanged(observedObjectStronglyTyped, PropertyName,
-                                                                            mProvidedHandler);
-
-                mCreatedHandler = createdEventHandler;
+                mCreatedHandler = SubscribeToINotifyPropertyChanged(observedObjectStronglyTyped, PropertyName,
+                                                                    mProvidedHandler);
                 return true;
             }
 
@@ -227,9 +225,7 @@ namespace Vector.WinFormsMvvm
             var foundEventInfo = GetClosestEventInfo(ObservedObject, PropertyName + SpecificPropertyChangedEventSuffix);
             if (foundEventInfo != null)
             {
-                var createdEventHandler = SubscribeToEvent(ObservedObject, foundEventInfo, mProvidedHandler);
-
-                mCreatedHandler = createdEventHandler;
+                mCreatedHandler = SubscribeToEvent(ObservedObject, foundEventInfo, mProvidedHandler);
                 return true;
             }
 
@@ -249,9 +245,7 @@ namespace Vector.WinFormsMvvm
                 var foundEventInfo = GetClosestEventInfo(ObservedObject, PropertyName + SpecificPropertyChangedEventSuffix);
                 if (foundEventInfo != null)
                 {
-                    var createdEventHandler = SubscribeToEvent(ObservedObject, foundEventInfo, mProvidedHandler);
-
-                    mCreatedHandler = createdEventHandler;
+                    mCreatedHandler = SubscribeToEvent(ObservedObject, foundEventInfo, mProvidedHandler);
                     return true;
                 }
             }
