@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using System.Windows.Forms;
 using Vector.WinFormsMvvm.Resources;
 
 namespace Vector.WinFormsMvvm {
@@ -9,11 +8,6 @@ namespace Vector.WinFormsMvvm {
     /// view model factories.
     /// </summary>
     public class ViewViewModelFactory<TViewFactoryMethodDelegate, TViewModelFactoryMethodDelegate> {
-        /// <summary>
-        /// Never assigned in the class shown.
-        /// </summary>
-        private Func<Control> mViewFactoryMethod;
-
         public ViewViewModelFactory(TViewFactoryMethodDelegate viewFactoryMethod, TViewModelFactoryMethodDelegate viewModelFactoryMethod) {
             // This check is only meaningful when the type argument is a reference or nullable
             // type.
